@@ -1,0 +1,30 @@
+using System;
+using System.IO;
+using System.Windows.Forms;
+
+namespace TagIt
+{
+    static class Program
+    {
+        /// <summary>
+        /// The main entry point for the application.
+        /// </summary>
+        [STAThread]
+        static void Main()
+        {
+            Application.EnableVisualStyles();
+            Application.Run(createMainForm(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)));
+        }
+
+        /// <summary>
+        /// Reads the config, opens the database in app_data\product_name and makes the main window
+        /// </summary>
+        internal static MainForm createMainForm(string app_data)
+        {
+            GlobalConfig.initConfig(new System.Resources.ResourceManager("TagIt.Resources", typeof(Program).Assembly));
+            string dir = Path.Combine(app_data, GlobalConfig.product_name);
+            Directory.CreateDirectory(dir);
+            return new MainForm(new DbEngine(Path.Combine(dir, "tags.db")));
+        }
+    }
+}
