@@ -10,8 +10,10 @@ namespace TagIt
     internal class MainForm : Form
     {
         internal ListView file_list = new ListView();
+        internal ListBox ignore_list = new ListBox();
         internal TextBox tag_box = new TextBox();
         private FlowLayoutPanel bar = new FlowLayoutPanel();
+        private FolderBrowserDialog folder_dialog = new FolderBrowserDialog();
         private DbEngine db;
 
         internal MainForm(DbEngine db)
@@ -24,19 +26,28 @@ namespace TagIt
             file_list.Dock = DockStyle.Fill;
             file_list.Columns.Add("File", 450);
             file_list.Columns.Add("Tags", 200);
+            ignore_list.Dock = DockStyle.Right;
+            ignore_list.Width = 250;
+            ignore_list.Items.AddRange(db.getIgnoreDirs().ToArray());
             bar.Dock = DockStyle.Top;
             bar.AutoSize = true;
             tag_box.Width = 150;
             addButton("Open folder...", delegate
             {
-                string dir = askFolder();
-                if (dir != null)
-                    openFolder(dir);
+                if (folder_dialog.ShowDialog(this) == DialogResult.OK)
+                    openFolder(folder_dialog.SelectedPath);
             });
             bar.Controls.Add(tag_box);
             addButton("Add tag", delegate { addTag(tag_box.Text); });
             addButton("Find", delegate { find(tag_box.Text); });
+            addButton("Ignore folder...", delegate
+            {
+                if (folder_dialog.ShowDialog(this) == DialogResult.OK)
+                    ignoreFolder(folder_dialog.SelectedPath, MessageBox.Show(this, "Ignore its subfolders too?", Text, MessageBoxButtons.YesNo) == DialogResult.Yes);
+            });
+            addButton("Unignore", delegate { unignore(); });
             Controls.Add(file_list);
+            Controls.Add(ignore_list);
             Controls.Add(bar);
         }
 
@@ -49,28 +60,23 @@ namespace TagIt
             bar.Controls.Add(b);
         }
 
-        /// <summary>
-        /// Asks for a folder; null when cancelled
-        /// </summary>
-        private string askFolder()
-        {
-            FolderBrowserDialog dlg = new FolderBrowserDialog();
-            return dlg.ShowDialog(this) == DialogResult.OK ? dlg.SelectedPath : null;
-        }
-
-        /// <summary>
-        /// Lists every file of the folder and of its subfolders
-        /// </summary>
         internal void openFolder(string dir)
         {
             file_list.Items.Clear();
             addFiles(dir);
         }
 
+        /// <summary>
+        /// Adds the files below the folder, but those of ignored folders
+        /// </summary>
         private void addFiles(string dir)
         {
-            foreach (string f in Directory.GetFiles(dir))
-                file_list.Items.Add(new FileListElement(db, f));
+            IgnoreDirsElement ignore = ignored(dir);
+            if (ignore != null && ignore.subdirs)
+                return;
+            if (ignore == null)
+                foreach (string f in Directory.GetFiles(dir))
+                    file_list.Items.Add(new FileListElement(db, f));
             foreach (string d in Directory.GetDirectories(dir))
                 addFiles(d);
         }
@@ -90,14 +96,38 @@ namespace TagIt
             }
         }
 
-        /// <summary>
-        /// Lists the files that carry the tag
-        /// </summary>
         internal void find(string tag)
         {
             file_list.Items.Clear();
             foreach (FileRecord r in db.getFilesByTag(tag))
                 file_list.Items.Add(new FileListElement(db, r.full_filename));
+        }
+
+        private IgnoreDirsElement ignored(string dir)
+        {
+            foreach (IgnoreDirsElement el in ignore_list.Items)
+                if (el.Equals(dir))
+                    return el;
+            return null;
+        }
+
+        /// <summary>
+        /// Adds the folder to the ignored ones, unless it is there already
+        /// </summary>
+        internal void ignoreFolder(string dir, bool subdirs)
+        {
+            if (ignored(dir) == null)
+                ignore_list.Items.Add(new IgnoreDirsElement(dir, subdirs, db.addIgnoreDir(dir, subdirs)));
+        }
+
+        internal void unignore()
+        {
+            IgnoreDirsElement el = ignore_list.SelectedItem as IgnoreDirsElement;
+            if (el != null)
+            {
+                db.removeIgnoreDir(el.id);
+                ignore_list.Items.Remove(el);
+            }
         }
     }
 }

@@ -12,7 +12,6 @@ namespace TagIt
         [STAThread]
         static void Main()
         {
-            Application.EnableVisualStyles();
             Application.Run(createMainForm(Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData)));
         }
 
@@ -22,8 +21,7 @@ namespace TagIt
         internal static MainForm createMainForm(string app_data)
         {
             GlobalConfig.initConfig(new System.Resources.ResourceManager("TagIt.Resources", typeof(Program).Assembly));
-            string dir = Path.Combine(app_data, GlobalConfig.product_name);
-            Directory.CreateDirectory(dir);
+            string dir = Directory.CreateDirectory(Path.Combine(app_data, GlobalConfig.product_name)).FullName;
             return new MainForm(new DbEngine(Path.Combine(dir, "tags.db")));
         }
     }

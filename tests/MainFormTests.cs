@@ -1,4 +1,3 @@
-using System;
 using System.Collections.Generic;
 using System.IO;
 using Xunit;
@@ -8,7 +7,7 @@ namespace TagIt
     /// <summary>
     /// The jobs of the main window, on a temporary folder and database as Program joins them
     /// </summary>
-    public class MainFormTests : IDisposable
+    public class MainFormTests : System.IDisposable
     {
         private string app_data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
         private string dir;
@@ -22,8 +21,6 @@ namespace TagIt
 
         private void start()
         {
-            if (form != null)
-                form.Dispose();
             form = Program.createMainForm(app_data);
             form.Show();
         }
@@ -35,6 +32,7 @@ namespace TagIt
                 Directory.CreateDirectory(Path.GetDirectoryName(Path.Combine(dir, name)));
                 File.WriteAllText(Path.Combine(dir, name), name);
             }
+            form.openFolder(dir);
         }
 
         /// <summary>
@@ -49,13 +47,6 @@ namespace TagIt
             return string.Join(" ", names.ToArray());
         }
 
-        private FileListElement select(int index)
-        {
-            FileListElement el = (FileListElement)form.file_list.Items[index];
-            el.Selected = true;
-            return el;
-        }
-
         public void Dispose()
         {
             form.Dispose();
@@ -67,37 +58,49 @@ namespace TagIt
         {
             string long_name = new string('n', 60);
             files("x", "b/y", long_name);
-            form.openFolder(dir);
             Assert.Equal(long_name + " x y", listed());
             foreach (FileListElement el in form.file_list.Items)
-                Assert.Equal(el.filename == Path.Combine(dir, long_name) ? "..." + new string('n', 55) : el.filename, el.Text);
+                Assert.Equal(el.filename.EndsWith(long_name) ? "..." + new string('n', 55) : el.filename, el.Text);
         }
 
         [Fact]
-        public void addTagShowsSortedTagsOnceAndKeepsThem()
+        public void addTagShowsSortedTagsOnceAndFindListsTheTaggedFile()
         {
-            files("x");
-            form.openFolder(dir);
-            FileListElement el = select(0);
+            files("x", "y");
+            FileListElement el = (FileListElement)form.file_list.Items[1];
+            el.Selected = true;
             form.addTag("b");
             form.addTag("a");
             form.addTag("a");
             form.addTag("");
             Assert.Equal("a b", el.SubItems[1].Text);
             start();
-            form.openFolder(dir);
+            form.find("a");
+            Assert.Equal(Path.GetFileName(el.filename), listed());
             Assert.Equal("a b", form.file_list.Items[0].SubItems[1].Text);
         }
 
         [Fact]
-        public void findListsOnlyTheTaggedFiles()
+        public void openFolderSkipsIgnoredFoldersUntilUnignored()
         {
-            files("x", "y");
+            files("x", "b/y", "b/c/z");
+            string b = Path.Combine(dir, "b");
+            form.ignoreFolder(b, false);
             form.openFolder(dir);
-            string tagged = select(1).filename;
-            form.addTag("a");
-            form.find("a");
-            Assert.Equal(Path.GetFileName(tagged), listed());
+            Assert.Equal("x z", listed());
+            form.unignore();
+            form.ignore_list.SelectedIndex = 0;
+            form.unignore();
+            form.ignoreFolder(b, true);
+            form.ignoreFolder(b, true);
+            start();
+            Assert.Single(form.ignore_list.Items);
+            form.openFolder(dir);
+            Assert.Equal("x", listed());
+            form.ignore_list.SelectedIndex = 0;
+            form.unignore();
+            form.openFolder(dir);
+            Assert.Equal("x y z", listed());
         }
     }
 }
