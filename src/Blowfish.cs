@@ -4,7 +4,7 @@ using Org.BouncyCastle.Crypto.Parameters;
 namespace TagIt
 {
     /// <summary>
-    /// Blowfish cipher in ECB mode (8-byte blocks) over BouncyCastle's engine
+    /// Blowfish in ECB mode over BouncyCastle's engine
     /// </summary>
     internal class Blowfish
     {
@@ -15,9 +15,6 @@ namespace TagIt
             engine.Init(false, new KeyParameter(key));
         }
 
-        /// <summary>
-        /// Decrypts count bytes (whole blocks) of src into dst
-        /// </summary>
         internal void Decrypt(byte[] src, byte[] dst, int src_off, int dst_off, int count)
         {
             for (int i = 0; i < count; i += 8)

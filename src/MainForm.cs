@@ -5,7 +5,7 @@ using System.Windows.Forms;
 namespace TagIt
 {
     /// <summary>
-    /// The main window: the command bar with the tag box, and the File pane
+    /// The main window: the File pane and its commands
     /// </summary>
     internal class MainForm : Form
     {
@@ -20,7 +20,7 @@ namespace TagIt
         {
             this.db = db;
             Text = GlobalConfig.product_name + " " + GlobalConfig.product_version;
-            Size = new System.Drawing.Size(800, 500);
+            Size = new System.Drawing.Size(1000, 500);
             file_list.View = View.Details;
             file_list.ShowItemToolTips = true;
             file_list.Dock = DockStyle.Fill;
@@ -31,27 +31,27 @@ namespace TagIt
             ignore_list.Items.AddRange(db.getIgnoreDirs().ToArray());
             bar.Dock = DockStyle.Top;
             bar.AutoSize = true;
-            tag_box.Width = 150;
-            addButton("Open folder...", delegate
+            addButton(bar, "Open folder...", delegate
             {
                 if (folder_dialog.ShowDialog(this) == DialogResult.OK)
                     openFolder(folder_dialog.SelectedPath);
             });
             bar.Controls.Add(tag_box);
-            addButton("Add tag", delegate { addTag(tag_box.Text); });
-            addButton("Find", delegate { find(tag_box.Text); });
-            addButton("Ignore folder...", delegate
+            addButton(bar, "Add tag", delegate { addTag(tag_box.Text); });
+            addButton(bar, "Find", delegate { find(tag_box.Text); });
+            addButton(bar, "Ignore folder...", delegate
             {
                 if (folder_dialog.ShowDialog(this) == DialogResult.OK)
                     ignoreFolder(folder_dialog.SelectedPath, MessageBox.Show(this, "Ignore its subfolders too?", Text, MessageBoxButtons.YesNo) == DialogResult.Yes);
             });
-            addButton("Unignore", delegate { unignore(); });
+            addButton(bar, "Unignore", delegate { unignore(); });
+            addButton(bar, "About...", delegate { new AboutForm().ShowDialog(this); });
             Controls.Add(file_list);
             Controls.Add(ignore_list);
             Controls.Add(bar);
         }
 
-        private void addButton(string text, EventHandler click)
+        internal static void addButton(Control bar, string text, EventHandler click)
         {
             Button b = new Button();
             b.Text = text;
@@ -66,24 +66,18 @@ namespace TagIt
             addFiles(dir);
         }
 
-        /// <summary>
-        /// Adds the files below the folder, but those of ignored folders
-        /// </summary>
         private void addFiles(string dir)
         {
-            IgnoreDirsElement ignore = ignored(dir);
-            if (ignore != null && ignore.subdirs)
+            int ignored = ignore_list.Items.IndexOf(dir);
+            if (ignored >= 0 && ((IgnoreDirsElement)ignore_list.Items[ignored]).subdirs)
                 return;
-            if (ignore == null)
+            if (ignored < 0)
                 foreach (string f in Directory.GetFiles(dir))
                     file_list.Items.Add(new FileListElement(db, f));
             foreach (string d in Directory.GetDirectories(dir))
                 addFiles(d);
         }
 
-        /// <summary>
-        /// Tags each selected file that does not carry the tag yet
-        /// </summary>
         internal void addTag(string tag)
         {
             if (tag.Length == 0)
@@ -103,20 +97,9 @@ namespace TagIt
                 file_list.Items.Add(new FileListElement(db, r.full_filename));
         }
 
-        private IgnoreDirsElement ignored(string dir)
-        {
-            foreach (IgnoreDirsElement el in ignore_list.Items)
-                if (el.Equals(dir))
-                    return el;
-            return null;
-        }
-
-        /// <summary>
-        /// Adds the folder to the ignored ones, unless it is there already
-        /// </summary>
         internal void ignoreFolder(string dir, bool subdirs)
         {
-            if (ignored(dir) == null)
+            if (!ignore_list.Items.Contains(dir))
                 ignore_list.Items.Add(new IgnoreDirsElement(dir, subdirs, db.addIgnoreDir(dir, subdirs)));
         }
 

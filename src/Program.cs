@@ -6,9 +6,6 @@ namespace TagIt
 {
     static class Program
     {
-        /// <summary>
-        /// The main entry point for the application.
-        /// </summary>
         [STAThread]
         static void Main()
         {
@@ -16,7 +13,7 @@ namespace TagIt
         }
 
         /// <summary>
-        /// Reads the config, opens the database in app_data\product_name and makes the main window
+        /// Reads the config, opens the database and makes the main window
         /// </summary>
         internal static MainForm createMainForm(string app_data)
         {

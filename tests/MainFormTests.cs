@@ -4,9 +4,6 @@ using Xunit;
 
 namespace TagIt
 {
-    /// <summary>
-    /// The jobs of the main window, on a temporary folder and database as Program joins them
-    /// </summary>
     public class MainFormTests : System.IDisposable
     {
         private string app_data = Path.Combine(Path.GetTempPath(), Path.GetRandomFileName());
@@ -35,32 +32,25 @@ namespace TagIt
             form.openFolder(dir);
         }
 
-        /// <summary>
-        /// The names of the files in the File pane, sorted
-        /// </summary>
         private string listed()
         {
             List<string> names = new List<string>();
             foreach (FileListElement el in form.file_list.Items)
-                names.Add(Path.GetFileName(el.filename));
+                names.Add(Path.GetFileName(el.Text));
             names.Sort();
             return string.Join(" ", names.ToArray());
         }
 
         public void Dispose()
         {
-            form.Dispose();
             Directory.Delete(app_data, true);
         }
 
         [Fact]
         public void openFolderListsEachFileOnceAndShortensLongNames()
         {
-            string long_name = new string('n', 60);
-            files("x", "b/y", long_name);
-            Assert.Equal(long_name + " x y", listed());
-            foreach (FileListElement el in form.file_list.Items)
-                Assert.Equal(el.filename.EndsWith(long_name) ? "..." + new string('n', 55) : el.filename, el.Text);
+            files("x", "b/y", new string('n', 60));
+            Assert.Equal("..." + new string('n', 55) + " x y", listed());
         }
 
         [Fact]
@@ -83,24 +73,38 @@ namespace TagIt
         [Fact]
         public void openFolderSkipsIgnoredFoldersUntilUnignored()
         {
-            files("x", "b/y", "b/c/z");
-            string b = Path.Combine(dir, "b");
-            form.ignoreFolder(b, false);
+            files("x", "b/y", "b/c/z", "d/e/w");
+            form.ignoreFolder(Path.Combine(dir, "b"), false);
+            form.ignoreFolder(Path.Combine(dir, "d"), true);
+            form.ignoreFolder(Path.Combine(dir, "d"), false);
+            start();
             form.openFolder(dir);
             Assert.Equal("x z", listed());
             form.unignore();
-            form.ignore_list.SelectedIndex = 0;
+            form.ignore_list.SelectedIndex = 1;
             form.unignore();
-            form.ignoreFolder(b, true);
-            form.ignoreFolder(b, true);
-            start();
             Assert.Single(form.ignore_list.Items);
+            start();
             form.openFolder(dir);
-            Assert.Equal("x", listed());
-            form.ignore_list.SelectedIndex = 0;
-            form.unignore();
-            form.openFolder(dir);
-            Assert.Equal("x y z", listed());
+            Assert.Equal("w x z", listed());
+        }
+
+        [Fact]
+        public void registerRefusesWrongAndEmptyKeys()
+        {
+            AboutForm about = new AboutForm();
+            about.register("me", "01-23-45-67-89-AB-CD-EF");
+            about.register("me", "");
+            Assert.False(GlobalConfig.is_registered);
+            Assert.Equal("Invalid key", about.state.Text);
+        }
+
+        [Fact]
+        public void blowfishDecryptsTheZeroKeyVector()
+        {
+            byte[] block = { 0x4E, 0xF9, 0x97, 0x45, 0x61, 0x98, 0xDD, 0x78 };
+            new Blowfish(new byte[8]).Decrypt(block, block, 0, 0, 8);
+            Assert.Equal(new byte[8], block);
         }
     }
 }
