@@ -29,7 +29,6 @@ namespace TagIt
                 this.Text = "..." + filename.Substring(filename.Length - 55);
             }
             this.ToolTipText = filename;
-            this.SubItems.Add(tags);
             this.filename = filename;
         }
         /// <summary>

@@ -51,6 +51,7 @@ namespace TagIt
         {
             files("x", "b/y", new string('n', 60));
             Assert.Equal("..." + new string('n', 55) + " x y", listed());
+            Assert.Equal(2, form.file_list.Items[0].SubItems.Count);
         }
 
         [Fact]
